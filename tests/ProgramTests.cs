@@ -24,7 +24,7 @@ namespace DeletePackages.Tests
             var caps = Make(@"sln\PACKAGES\lib");
             var loose = Make("");
 
-            var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "DeletePackages.dll"))
+            var start = new ProcessStartInfo("dotnet", new[] { Path.Combine(AppContext.BaseDirectory, "DeletePackages.dll") })
             {
                 WorkingDirectory = root,
                 RedirectStandardOutput = true
