@@ -13,7 +13,7 @@ namespace DeletePackages
             {
                 Console.WriteLine(
                     "provide a file 'source.txt' containing something csv like 'path/to/source,path/to/destination,replaceText,WithText'  ");
-                Mainer();
+                DeletePackageFiles();
 
                 Console.WriteLine("Finished!!!");
                 Console.WriteLine("Finished!!!");
@@ -28,7 +28,7 @@ namespace DeletePackages
             }
         }
 
-        private static void Mainer()
+        private static void DeletePackageFiles()
         {
             var dir = Directory.GetCurrentDirectory();
             var avoidDirs = new List<string> {@"\Packages\", @"\packages\"};
