@@ -31,7 +31,7 @@ namespace DeletePackages
         private static void DeletePackageFiles()
         {
             var dir = Directory.GetCurrentDirectory();
-            var avoidDirs = new List<string> {@"\Packages\", @"\packages\"};
+            var packageDirs = new List<string> {@"\Packages\", @"\packages\"};
             var dirSearch = DirSearch(dir);
             foreach (var d in dirSearch)
             {
@@ -42,7 +42,7 @@ namespace DeletePackages
                     // "Packages" or "packages" with backslashes on both sides; other casings such
                     // as "PACKAGES" never match, and a file sitting directly in the start folder
                     // cannot match.
-                    var anyAvoid = avoidDirs.Any(avoidFolder => f.Contains(avoidFolder));
+                    var anyAvoid = packageDirs.Any(packageDir => f.Contains(packageDir));
                     if (anyAvoid)
                         try
                         {
