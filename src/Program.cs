@@ -32,8 +32,7 @@ namespace DeletePackages
         {
             var dir = Directory.GetCurrentDirectory();
             var packageDirs = new List<string> {@"\Packages\", @"\packages\"};
-            var dirSearch = DirSearch(dir);
-            foreach (var d in dirSearch)
+            foreach (var d in DirSearch(dir))
             {
                 Console.WriteLine("Starting In DIRECTORY " + d + " ... ");
                 foreach (var f in Directory.GetFiles(d))
@@ -42,8 +41,7 @@ namespace DeletePackages
                     // "Packages" or "packages" with backslashes on both sides; other casings such
                     // as "PACKAGES" never match, and a file sitting directly in the start folder
                     // cannot match.
-                    var anyAvoid = packageDirs.Any(packageDir => f.Contains(packageDir));
-                    if (anyAvoid)
+                    if (packageDirs.Any(packageDir => f.Contains(packageDir)))
                         try
                         {
                             Console.WriteLine("Deleting " + f + " ... ");
